@@ -64,6 +64,13 @@ namespace SPSResourceManager
         FastLoadEnable = 1,
     }
 
+    [ComImport]
+    [Guid("3DD6ABA7-CD47-4CD4-B208-71A167C3E402")]
+    [CoClass(typeof(ResourceManagerClass))]
+    public interface ResourceManager : IResourceManager, _IResourceManagerEvents_Event
+    {
+    }
+
     /// <summary>
     /// Creatable COM class. ComSourceInterfaces names _IResourceManagerEvents as its event source,
     /// which lets managed handlers attach through _IResourceManagerEvents_Event.
@@ -99,6 +106,13 @@ namespace SPSResourceManager
         PeopleDatabase = 3,
         SubscriptionsDatabase = 4,
         SingleSignonDatabase = 5,
+    }
+
+    [ComImport]
+    [Guid("B359917E-EAA6-46AC-B702-00E7FCBC1D99")]
+    [CoClass(typeof(SPSUrlMapClass))]
+    public interface SPSUrlMap : ISPSUrlMap
+    {
     }
 
     [ClassInterface(ClassInterfaceType.None)]
