@@ -89,7 +89,7 @@ static int Same(const WCHAR *w, uint32_t n, const char *a)
 /* Lower-cases the scheme and host and drops a default port; the rest stays as it is. */
 static HRESULT GetCanonicalUrl(Object *o, const WCHAR *src, uint32_t cch, WCHAR *buf, uint32_t *pcch)
 {
-    uint32_t h = 0, e = 0, p, i, n = 0;
+    uint32_t h = 0, e = 0, p, i, n = 0, needed;
     if (!src || !*src || !cch)
         return E_INVALIDARG;
     for (i = 0; i + 2 < cch && !h; i++)
@@ -101,8 +101,9 @@ static HRESULT GetCanonicalUrl(Object *o, const WCHAR *src, uint32_t cch, WCHAR 
     if (!(p > h && ((Same(src, h - 3, "http") && Same(src + p, e - p, "80")) ||
                     (Same(src, h - 3, "https") && Same(src + p, e - p, "443")))))
         p = e + 1;
-    if (*pcch < cch - (e - p + 1) + 1) {
-        *pcch = cch - (e - p + 1) + 1;
+    needed = cch - (e - p + 1) + 1;
+    if (*pcch < needed) {
+        *pcch = needed;
         return E_INSUFFICIENT_BUFFER;
     }
     for (i = 0; i < cch; i++)
