@@ -12,8 +12,9 @@ namespace Tests
     {
         private static readonly Guid Riid = new Guid("0F1E2D3C-4B5A-6978-8796-A5B4C3D2E1F0");
 
-        private static bool Answers(object session, Guid riid)
+        private static bool Answers(object session)
         {
+            Guid riid = Riid;
             IntPtr unknown = Marshal.GetIUnknownForObject(session), asked;
             bool answers = Marshal.QueryInterface(unknown, ref riid, out asked) == 0;
             Marshal.Release(unknown);
@@ -27,8 +28,8 @@ namespace Tests
         {
             ResourceManager manager = new ResourceManager();
             Guid riid = Riid;
-            Assert.True(Answers(manager.CreateSession("portal", ResourceType.SiteDatabase, ResourceAccessRights.ReadOnly, ref riid), Riid));
-            Assert.True(Answers(manager.CreateSession("portal", ResourceType.PeopleDatabase, ResourceAccessRights.ReadWrite, ref riid, ResourceFlags.FastLoadEnable), Riid));
+            Assert.True(Answers(manager.CreateSession("portal", ResourceType.SiteDatabase, ResourceAccessRights.ReadOnly, ref riid)));
+            Assert.True(Answers(manager.CreateSession("portal", ResourceType.PeopleDatabase, ResourceAccessRights.ReadWrite, ref riid, ResourceFlags.FastLoadEnable)));
             Assert.Throws<ArgumentException>(() => manager.CreateSession("", ResourceType.SiteDatabase, ResourceAccessRights.ReadOnly, ref riid));
         }
 
