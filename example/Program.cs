@@ -3,6 +3,7 @@
  * site ID and the canonical form of a URL. Usage: Example.exe APPLICATION URL
  */
 using System;
+using System.Text;
 using SPSResourceManager;
 
 namespace Example
@@ -21,10 +22,10 @@ namespace Example
                 manager.Refresh();
 
                 SPSUrlMap map = new SPSUrlMap();
-                string canonical = new string('\0', 2048);
-                uint pcch = (uint)canonical.Length;
+                StringBuilder canonical = new StringBuilder(2048);
+                uint pcch = (uint)canonical.Capacity;
                 map.GetCanonicalUrl(args[1], (uint)args[1].Length, canonical, ref pcch);
-                Console.WriteLine("canonical URL: " + canonical.Substring(0, (int)pcch));
+                Console.WriteLine("canonical URL: " + canonical);
                 map.Refresh();
                 return 0;
             }

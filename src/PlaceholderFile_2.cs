@@ -42,7 +42,7 @@ namespace SPSResourceManager
         /// value and check the updated one after the call.
         /// </summary>
         [MethodImpl(MethodImplOptions.InternalCall)]
-        void GetCanonicalUrl([In] [MarshalAs(UnmanagedType.LPWStr)] string pwszSourceUrl, [In] uint cchSourceUrl, [MarshalAs(UnmanagedType.LPWStr)] [Out] string pwszCanonicalUrl, [Out] [In] ref uint pcchCanonicalUrl);
+        void GetCanonicalUrl([In] [MarshalAs(UnmanagedType.LPWStr)] string pwszSourceUrl, [In] uint cchSourceUrl, [MarshalAs(UnmanagedType.LPWStr)] [Out] System.Text.StringBuilder pwszCanonicalUrl, [Out] [In] ref uint pcchCanonicalUrl);
         [MethodImpl(MethodImplOptions.InternalCall)]
         void Refresh();
     }
@@ -122,7 +122,7 @@ namespace SPSResourceManager
     public class SPSUrlMapClass : ISPSUrlMap, SPSUrlMap
     {
         [MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern void GetCanonicalUrl([In] [MarshalAs(UnmanagedType.LPWStr)] string pwszSourceUrl, [In] uint cchSourceUrl, [MarshalAs(UnmanagedType.LPWStr)] [Out] string pwszCanonicalUrl, [Out] [In] ref uint pcchCanonicalUrl);
+        public virtual extern void GetCanonicalUrl([In] [MarshalAs(UnmanagedType.LPWStr)] string pwszSourceUrl, [In] uint cchSourceUrl, [MarshalAs(UnmanagedType.LPWStr)] [Out] System.Text.StringBuilder pwszCanonicalUrl, [Out] [In] ref uint pcchCanonicalUrl);
         [MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void Refresh();
     }

@@ -3,6 +3,7 @@
  */
 using System;
 using System.Runtime.InteropServices;
+using System.Text;
 using SPSResourceManager;
 using Xunit;
 
@@ -46,13 +47,14 @@ namespace Tests
         public void GetCanonicalUrlFillsTheBufferAndSetsTheCountNeededWhenItIsTooSmall()
         {
             SPSUrlMap map = new SPSUrlMap();
-            string url = "HTTP://Portal:80/Sites/Home", canonical = new string('\0', 64);
+            string url = "HTTP://Portal:80/Sites/Home";
+            StringBuilder canonical = new StringBuilder(64);
             uint pcch = 64;
             map.GetCanonicalUrl(url, (uint)url.Length, canonical, ref pcch);
-            Assert.Equal("http://portal/Sites/Home", canonical.Substring(0, (int)pcch));
+            Assert.Equal("http://portal/Sites/Home", canonical.ToString(0, (int)pcch));
 
             pcch = 10;
-            COMException e = Assert.Throws<COMException>(() => map.GetCanonicalUrl(url, (uint)url.Length, new string('\0', 10), ref pcch));
+            COMException e = Assert.Throws<COMException>(() => map.GetCanonicalUrl(url, (uint)url.Length, new StringBuilder(10), ref pcch));
             Assert.Equal(unchecked((int)0x8007007A), e.ErrorCode);
             Assert.Equal(25u, pcch);
         }
