@@ -17,12 +17,10 @@ namespace SPSResourceManager
 
         private void Init()
         {
-            UCOMIConnectionPoint tmp = null;
-            Guid g = new Guid(new byte[] {156, 225, 191, 99, 100, 100, 71, 69, 141, 184, 134, 253, 163, 81, 243, 254});
-            m_ConnectionPointContainer.FindConnectionPoint(ref g,out tmp);
-            m_ConnectionPoint = (UCOMIConnectionPoint)tmp;
+            Guid iid = typeof(_IResourceManagerEvents).GUID;
+            m_ConnectionPointContainer.FindConnectionPoint(ref iid, out m_ConnectionPoint);
 
-            m_aEventSinkHelpers = new System.Collections.ArrayList();
+            m_aEventSinkHelpers = new ArrayList();
         }
 
         public _IResourceManagerEvents_EventProvider(Object RCWConnectionPointContainer)
